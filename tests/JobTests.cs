@@ -272,12 +272,12 @@ public class JobTests : IDisposable
 	public void The_camera_button_swaps_the_rigs_starting_on_free_look()
 	{
 		Load(1);
-		bool FreeLook(string sprite) => Get<FreeLookCam>("CameraRig").enabled && !Get<AutoCam>("CameraRig").enabled && Get<Image>("CameraButton").sprite.name == sprite;
-		Assert.True(FreeLook("freeLookCam"));
+		bool FreeLook() => Get<FreeLookCam>("CameraRig").enabled && !Get<AutoCam>("CameraRig").enabled && Get<Image>("CameraButton").sprite.name == "freeLookCam";
+		Assert.True(FreeLook());
 		Run("CameraButton CamSwitch");
 		Assert.True(!Get<FreeLookCam>("CameraRig").enabled && Get<AutoCam>("CameraRig").enabled && Get<Image>("CameraButton").sprite.name == "autoCam");
 		Run("CameraButton CamSwitch");
-		Assert.True(FreeLook("freeLookCam"));
+		Assert.True(FreeLook());
 	}
 
 	[Fact]
