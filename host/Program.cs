@@ -33,7 +33,8 @@ public static class Host
 	{
 		var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		GameObject Named(int i) => Engine.Find(w[i]) ?? throw new ArgumentException("no object named " + w[i] + " in the scene");
-		Vector3 Numbers() => new Vector3(float.Parse(w[2], CultureInfo.InvariantCulture), float.Parse(w[3], CultureInfo.InvariantCulture), float.Parse(w[4], CultureInfo.InvariantCulture));
+		float Number(int i) => float.Parse(w[i], CultureInfo.InvariantCulture);
+		Vector3 Numbers() => new Vector3(Number(2), Number(3), Number(4));
 		int frames = 1;
 		try {
 			switch (w.FirstOrDefault()) {
@@ -46,7 +47,7 @@ public static class Host
 				Input.Press(w[1]);
 				break;
 			case "wait" when w.Length == 2:
-				frames = (int)MathF.Round(float.Parse(w[1], CultureInfo.InvariantCulture) / Engine.frameTime);
+				frames = (int)MathF.Round(Number(1) / Engine.frameTime);
 				break;
 			case "move" when w.Length == 5:
 				Named(1).transform.position = Numbers();

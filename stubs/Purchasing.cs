@@ -86,12 +86,12 @@ namespace UnityEngine.Purchasing
 	{
 		// The store answers the listener on the next frame, as a real store answers later.
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder) =>
-			Engine.Run(Answer(listener, new StandInStore { listener = listener, products = builder.products }), null);
+			Engine.Run(Answer(new StandInStore { listener = listener, products = builder.products }), null);
 
-		static IEnumerator<object> Answer(IStoreListener listener, StandInStore store)
+		static IEnumerator<object> Answer(StandInStore store)
 		{
 			yield return null;
-			listener.OnInitialized(store, store);
+			store.listener.OnInitialized(store, store);
 		}
 	}
 
