@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class Enemy : MonoBehaviour
 {
-	bool playerInsite;
+	bool playerInSight;
 	private Animator anim;
 	public UnityEngine.UI.Image healthBar;
 	public float bulletHit;
@@ -21,7 +21,7 @@ public class Enemy : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		if (playerInsite) {
+		if (playerInSight) {
 			transform.LookAt (GameObject.FindWithTag ("Player").transform);
 		}
 
@@ -30,7 +30,7 @@ public class Enemy : MonoBehaviour
 	void OnTriggerEnter (Collider other)
 	{
 		if (other.gameObject.tag == "Player") {
-			playerInsite = true;
+			playerInSight = true;
 			anim.SetBool ("idle_combat", true);
 			anim.SetBool ("idle_normal", false);
 			anim.SetBool ("attack_short_001", true);
@@ -41,7 +41,7 @@ public class Enemy : MonoBehaviour
 	void OnTriggerExit (Collider other)
 	{
 		if (other.gameObject.tag == "Player") {
-			playerInsite = false;
+			playerInSight = false;
 			anim.SetBool ("idle_combat", false);
 			anim.SetBool ("idle_normal", true);
 			anim.SetBool ("attack_short_001", false);

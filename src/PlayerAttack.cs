@@ -55,8 +55,8 @@ public class PlayerAttack : MonoBehaviour {
 	public void Bullet() 
 	{
 		GetComponent<AudioSource>().PlayOneShot(spell);
-		Rigidbody BulletclonE = Instantiate (Bulletprefab, BulletPoint.position, BulletPoint.rotation);
-		BulletclonE.AddForce(BulletPoint.forward * 300f );
+		Rigidbody bulletClone = Instantiate (Bulletprefab, BulletPoint.position, BulletPoint.rotation);
+		bulletClone.AddForce(BulletPoint.forward * 300f );
 
 		// Clears any pitch or roll, keeping only yaw.
 		transform.eulerAngles = new Vector3 (0, transform.eulerAngles.y, 0);

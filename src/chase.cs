@@ -27,9 +27,9 @@ public class chase : MonoBehaviour
 	void Update ()
 	{
 		Vector3 dir = player.position - transform.position;
-		float angel = Vector3.Angle (dir, transform.forward);
+		float angle = Vector3.Angle (dir, transform.forward);
 
-		if (Vector3.Distance (player.position, transform.position) < hitDist && angel < 360 || bulletHitted) {
+		if (Vector3.Distance (player.position, transform.position) < hitDist && angle < 360 || bulletHitted) {
 			dir.y = 0;
 
 			transform.rotation = Quaternion.Slerp (transform.rotation, Quaternion.LookRotation (dir), 0.05f);
