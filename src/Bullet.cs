@@ -18,8 +18,8 @@ public class Bullet : MonoBehaviour
 
 	void OnCollisionEnter (Collision other)
 	{
-		GameObject hitEffect = Instantiate (Hitpref, transform.position, Quaternion.identity)as GameObject;
-		hitEffect.transform.position = new Vector3 (transform.position.x, transform.position.y, transform.position.z);
+		GameObject hitEffect = Instantiate (Hitpref, transform.position, Quaternion.identity);
+		hitEffect.transform.position = transform.position;
 		Destroy (gameObject);
 	}
 }

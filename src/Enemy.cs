@@ -67,8 +67,7 @@ public class Enemy : MonoBehaviour
 	void BulletAttack()
 	{
 		GetComponent<AudioSource>().PlayOneShot(fireSpell);
-		Rigidbody bulletInstance;
-		bulletInstance = Instantiate (enemyBulletprefab, enemyBulletPoint.position, enemyBulletPoint.rotation) as Rigidbody;
+		Rigidbody bulletInstance = Instantiate (enemyBulletprefab, enemyBulletPoint.position, enemyBulletPoint.rotation);
 		bulletInstance.AddForce (enemyBulletPoint.forward * 200);
 	}
 }
