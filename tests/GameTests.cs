@@ -1,5 +1,5 @@
-// One test for each job of shared/JOBS.md, played through the scenes that host/ builds and the lines that it runs,
-// and the rules that those jobs rest on.
+// One test for each thing the game does, played through the scenes that host/ builds and the lines that it runs,
+// and the rules that those rest on.
 using System.Reflection;
 using CompleteProject;
 using UnityEngine;
@@ -12,7 +12,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests : IDisposable
+public class GameTests : IDisposable
 {
 	const string prefsFile = "PlayerPrefs.txt";
 	readonly string savedPrefs = File.Exists(prefsFile) ? File.ReadAllText(prefsFile) : null;
@@ -20,7 +20,7 @@ public class JobTests : IDisposable
 	readonly StringWriter output = new StringWriter();
 
 	// Each test starts as the game does: no saved preferences, time running, no health items and the store not yet up.
-	public JobTests()
+	public GameTests()
 	{
 		File.Delete(prefsFile);
 		Engine.Out = output;
@@ -299,7 +299,7 @@ public class JobTests : IDisposable
 		Assert.Equal(1, Count(Run("wait 5"), "Crosshair: animator trigger anim"));
 	}
 
-	// Jobs whose whole work is one thing that the player sees or hears.
+	// Features that come down to one thing that the player sees or hears.
 	[Theory]
 	[InlineData(1, "Player Foot", "Player: plays footstep")]
 	[InlineData(1, "FlyButton OnFlyButton", "Player: force (0, 500, 0)")]
