@@ -31,36 +31,36 @@ public static class Host
 	// One line of input: what the engine or the player does, then the frames that it takes.
 	public static void Do(string line)
 	{
-		var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		GameObject Named(int i) => Engine.Find(w[i]) ?? throw new ArgumentException("no object named " + w[i] + " in the scene");
-		float Number(int i) => float.Parse(w[i], CultureInfo.InvariantCulture);
+		var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		GameObject Named(int i) => Engine.Find(words[i]) ?? throw new ArgumentException("no object named " + words[i] + " in the scene");
+		float Number(int i) => float.Parse(words[i], CultureInfo.InvariantCulture);
 		Vector3 Numbers() => new Vector3(Number(2), Number(3), Number(4));
 		int frames = 1;
 		try {
-			switch (w.FirstOrDefault()) {
-			case "touch" or "leave" or "hit" when w.Length == 3:
-				var message = w[0] == "touch" ? "OnTriggerEnter" : w[0] == "leave" ? "OnTriggerExit" : "OnCollisionEnter";
+			switch (words.FirstOrDefault()) {
+			case "touch" or "leave" or "hit" when words.Length == 3:
+				var message = words[0] == "touch" ? "OnTriggerEnter" : words[0] == "leave" ? "OnTriggerExit" : "OnCollisionEnter";
 				if (!Engine.Contact(message, Named(1), Named(2)))
-					Engine.Out.WriteLine(w[1] + " and " + w[2] + " cannot meet: one is hidden or has no collider on");
+					Engine.Out.WriteLine(words[1] + " and " + words[2] + " cannot meet: one is hidden or has no collider on");
 				break;
-			case "press" when w.Length == 2:
-				Input.Press(w[1]);
+			case "press" when words.Length == 2:
+				Input.Press(words[1]);
 				break;
-			case "wait" when w.Length == 2:
+			case "wait" when words.Length == 2:
 				frames = (int)MathF.Round(Number(1) / Engine.frameTime);
 				break;
-			case "move" when w.Length == 5:
+			case "move" when words.Length == 5:
 				Named(1).transform.position = Numbers();
 				break;
-			case "turn" when w.Length == 5:
+			case "turn" when words.Length == 5:
 				Named(1).transform.eulerAngles = Numbers();
 				break;
-			case "show" when w.Length == 2:
+			case "show" when words.Length == 2:
 				var t = Named(1).transform;
-				Engine.Out.WriteLine(w[1] + ": at " + t.position + ", angles " + t.eulerAngles + (t.gameObject.activeSelf ? ", active" : ", inactive"));
+				Engine.Out.WriteLine(words[1] + ": at " + t.position + ", angles " + t.eulerAngles + (t.gameObject.activeSelf ? ", active" : ", inactive"));
 				break;
-			case not null when w.Length == 2:
-				Named(0).SendMessage(w[1]);
+			case not null when words.Length == 2:
+				Named(0).SendMessage(words[1]);
 				break;
 			default:
 				throw new ArgumentException("unknown line: " + line);
